@@ -1,0 +1,9 @@
+using System;
+
+namespace Valvidor.OpenTelemetry.Monitoring
+{
+    public interface IOpenTelemetryManager : IDisposable
+    {
+        void Dispose();
+    }
+}
