@@ -1,3 +1,4 @@
+using OpenTelemetry;
 using OpenTelemetry.Exporter;
 using OpenTelemetry.Logs;
 using OpenTelemetry.Metrics;
@@ -12,6 +13,21 @@ namespace Valvidor.OpenTelemetry.Monitoring
         private readonly TracerProvider? _tracerProvider;
         private readonly MeterProvider? _meterProvider;
         private readonly OpenTelemetryLoggerProvider? _loggerProvider;
+
+        public OpenTelemetryManager(ResourceBuilder resourceBuilder, string endPoint)
+        {
+            // Todas las fuentes y medidores de la aplicación
+            _tracerProvider = Sdk.CreateTracerProviderBuilder()
+                .SetResourceBuilder(resourceBuilder)
+                .AddSource("*")
+                .AddOtlpExporter(options => options.Endpoint = new Uri(endPoint))
+                .Build();
+            _meterProvider = Sdk.CreateMeterProviderBuilder()
+                .SetResourceBuilder(resourceBuilder)
+                .AddMeter("*")
+                .AddOtlpExporter(options => options.Endpoint = new Uri(endPoint))
+                .Build();
+        }
 
         public void Dispose()
         {
