@@ -1,5 +1,10 @@
+using System.Diagnostics;
+using System.Diagnostics.Metrics;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Stubs;
+using Valvidor.OpenTelemetry.Monitoring;
 using Xunit;
 
 namespace Valvidor.OpenTelemetry.Tests
@@ -20,6 +25,20 @@ namespace Valvidor.OpenTelemetry.Tests
         {
             Assert.Throws<ArgumentNullException>(() => new ServiceCollection().AgregarOpenTelemetry(Configuracion("http://localhost:4317", null)));
             Assert.Empty(new ServiceCollection().AgregarOpenTelemetry(Configuracion(" ")));
+        }
+
+        [Fact]
+        public void ExportaTrazasMetricasYLogsAlCollector()
+        {
+            var recibido = "";
+            using var collector = OtlpCollector.Start("http://127.0.0.1:43170", texto => recibido += texto);
+            var provider = new ServiceCollection().AddLogging().AgregarOpenTelemetry(Configuracion("http://127.0.0.1:43170")).BuildServiceProvider();
+            provider.GetRequiredService<IOpenTelemetryManager>();
+            new ActivitySource("Pedidos").StartActivity("CrearPedido")?.Dispose();
+            new Meter("Pedidos").CreateCounter<int>("pedidos_creados").Add(1);
+            provider.GetRequiredService<ILoggerFactory>().CreateLogger("Pedidos").LogWarning("Pedido {Id} sin stock", 7);
+            provider.Dispose();
+            Assert.All(new[] { "ventas", "CrearPedido", "pedidos_creados", "Pedido {Id} sin stock" }, s => Assert.Contains(s, recibido));
         }
     }
 }
