@@ -18,7 +18,7 @@ namespace Valvidor.OpenTelemetry
             var endPoint = configuration["OpenTelemetry:EndPoint"];
             var serviceNamespace = configuration["OpenTelemetry:Namespace"];
             var serviceVersion = configuration["OpenTelemetry:Version"];
-            var autoGenerateServiceInstanceId = bool.Parse(configuration["OpenTelemetry:AutoGenerateServiceInstanceId"]);
+            var autoGenerateServiceInstanceId = bool.Parse(configuration["OpenTelemetry:AutoGenerateServiceInstanceId"] ?? "true");
             var serviceInstanceId = configuration["OpenTelemetry:ServiceInstanceId"];
 
             // Validar que name, endPoint y serviceVersion no sean nulos

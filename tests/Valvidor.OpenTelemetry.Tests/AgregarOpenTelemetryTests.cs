@@ -11,13 +11,13 @@ namespace Valvidor.OpenTelemetry.Tests
 {
     public class AgregarOpenTelemetryTests
     {
-        private static IConfiguration Configuracion(string endPoint, string? version = "1.0") =>
+        private static IConfiguration Configuracion(string endPoint, string? version = "1.0", string? auto = "true") =>
             new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
             {
                 ["OpenTelemetry:Name"] = "ventas",
                 ["OpenTelemetry:EndPoint"] = endPoint,
                 ["OpenTelemetry:Version"] = version,
-                ["OpenTelemetry:AutoGenerateServiceInstanceId"] = "true"
+                ["OpenTelemetry:AutoGenerateServiceInstanceId"] = auto
             }).Build();
 
         [Fact]
@@ -25,6 +25,7 @@ namespace Valvidor.OpenTelemetry.Tests
         {
             Assert.Throws<ArgumentNullException>(() => new ServiceCollection().AgregarOpenTelemetry(Configuracion("http://localhost:4317", null)));
             Assert.Empty(new ServiceCollection().AgregarOpenTelemetry(Configuracion(" ")));
+            Assert.NotEmpty(new ServiceCollection().AgregarOpenTelemetry(Configuracion("http://localhost:4317", "1.0", null)));
         }
 
         [Fact]
